@@ -88,7 +88,7 @@ public class Data : MonoBehaviour
             lastDayPlay = System.DateTime.Now.ToString("yyyy/MM/dd");
             // GiftManager reads lastTime back with TimeSpan.Parse, so it must stay a time-of-day
             // string.
-            lastTime = System.DateTime.Now.ToString("hh:mm:ss",CultureInfo.CurrentCulture);
+            lastTime = System.DateTime.Now.ToString("HH:mm:ss",CultureInfo.CurrentCulture);
             numberOfReceive = 0;
             maxNumberOfReceive = 3;
             SaveGift();
@@ -231,7 +231,7 @@ public class Data : MonoBehaviour
         firstDayBecameVip = string.Empty;
         lastDay = DateTime.Now.ToString("yyyy/MM/dd");
         lastDayPlay = DateTime.Now.ToString("yyyy/MM/dd");
-        lastTime = System.DateTime.Now.ToString("hh:mm:ss");
+        lastTime = System.DateTime.Now.ToString("HH:mm:ss");
         numberOfReceive = 0;
         maxNumberOfReceive = 3;
 

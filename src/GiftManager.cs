@@ -39,6 +39,7 @@ public class GiftManager:MonoBehaviour
 
     void Awake()
     {
+        GM = this;
     }
 
     void Start()
