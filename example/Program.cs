@@ -15,7 +15,14 @@ public static class Program
         string line;
         while ((line = Console.ReadLine()) != null)
         {
-            Command(line);
+            try
+            {
+                Command(line);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("cannot do '" + line + "': " + e.Message);
+            }
         }
     }
 
