@@ -16,7 +16,7 @@ namespace UnityEngine
         /// <summary>The prefabs that Resources.Load finds, by path.</summary>
         public static Dictionary<string, GameObject> resources;
         public static int scene;
-        public static int frameCount;
+        static int frameCount;
 
         internal static List<GameObject> objects;
         static List<Routine> routines;

@@ -111,7 +111,7 @@ public abstract class Play
             Func<GameObject, int, bool> meets = (o, later) => Meets(m, o, o.tag == "Coin" ? 0.65f : 0.4f, later);
             go = !obstacles.Any(o => meets(o, 0)) && (obstacles.Count == 0 || obstacles.Any(o => meets(o, 1)));
         }
-        Assert.True(go, "no moment to throw " + m.Level + " " + m.knifeInBoard + " " + string.Join(",", StuckKnives(m).Concat(m.listBarriers.Where(b=>b.activeSelf)).Select(o => { Vector3 v = o.transform.position - m.board.transform.position; return ((int)(Math.Atan2(v.x, -v.y) * 180 / Math.PI)).ToString(); })));
+        Assert.True(go, "no moment to throw");
         Program.Command("tap");
         Knife knife = m.listKnives[^1].GetComponent<Knife>();
         for (int i = 0; i < 60 && !knife.isMoved; i++) Player.Frame();
