@@ -86,7 +86,7 @@ namespace UnityEngine.Purchasing
     {
         /// <summary>Set by a test's own call only: then purchases are paid.</summary>
         internal static bool pays;
-        static List<string> paid;
+        static List<Product> paid;
         internal IStoreListener listener;
         internal List<Product> products;
 
@@ -98,7 +98,7 @@ namespace UnityEngine.Purchasing
                 listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
                 return;
             }
-            if (product.definition.type != ProductType.Consumable) (paid ??= new List<string>()).Add(productId);
+            if (product.definition.type != ProductType.Consumable) (paid ??= new List<Product>()).Add(product);
             listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = product });
         }
 
@@ -109,9 +109,9 @@ namespace UnityEngine.Purchasing
 
         public void RestoreTransactions(Action<bool> callback)
         {
-            foreach (string id in (paid ??= new List<string>()).ToArray())
+            foreach (Product product in (paid ??= new List<Product>()).ToArray())
             {
-                listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = products.Find(p => p.definition.id == id) });
+                listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = product });
             }
             callback(true);
         }

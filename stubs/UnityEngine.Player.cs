@@ -202,12 +202,19 @@ namespace UnityEngine
                 return;
             }
             WaitForSeconds wait = routine.body.Current as WaitForSeconds;
-            routine.resumeFrame = frameCount + (wait == null ? 1 : Math.Max(1, (int)Math.Ceiling(wait.seconds * 60f - 0.001f)));
+            routine.resumeFrame = frameCount + (wait == null ? 1 : FramesIn(wait.seconds));
+        }
+
+        /// <summary>Whole frames of 1/60 s until that many seconds have passed, at least one.</summary>
+        static int FramesIn(float seconds)
+        {
+            return Math.Max(1, (int)Math.Ceiling(seconds * 60f - 0.001f));
         }
 
         static void Physics()
         {
             List<Collider2D> colliders = Live().SelectMany(go => go.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
+            bool[] bodies = colliders.Select(c => c.GetComponent<Rigidbody2D>() != null).ToArray();
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
             {
@@ -215,7 +222,7 @@ namespace UnityEngine
                 {
                     Collider2D a = colliders[i];
                     Collider2D b = colliders[j];
-                    if (a.GetComponent<Rigidbody2D>() == null && b.GetComponent<Rigidbody2D>() == null) continue;
+                    if (!bodies[i] && !bodies[j]) continue;
                     Vector3 d = a.transform.position - b.transform.position;
                     if (Math.Sqrt(d.x * d.x + d.y * d.y) >= a.Radius + b.Radius) continue;
                     now.Add((a, b));
@@ -238,7 +245,7 @@ namespace UnityEngine
         internal static void Destroy(Object obj, float seconds)
         {
             if (seconds <= 0f) DestroyNow(obj);
-            else dueDestroys.Add(new KeyValuePair<Object, int>(obj, frameCount + (int)Math.Ceiling(seconds * 60f - 0.001f)));
+            else dueDestroys.Add(new KeyValuePair<Object, int>(obj, frameCount + FramesIn(seconds)));
         }
 
         static void DestroyNow(Object obj)
