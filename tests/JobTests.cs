@@ -26,7 +26,6 @@ public class JobTests : Play
     [Fact]
     public void Home_shows_level_coins_and_saved_knife_and_opens_the_ads_panel_on_a_new_date()
     {
-        Launch();
         Seed("Knife.Json", "{\"knifeSelected\":\"Knife0_2\",\"pathknife\":\"0_2\"}");
         Seed("Coin.Json", "{\"coin\":70}");
         SeedGift(Today, lastDayPlay: Yesterday);
@@ -89,7 +88,6 @@ public class JobTests : Play
     [Fact]
     public void Continue_for_coins_takes_two_hundred_and_gives_a_new_knife()
     {
-        Launch();
         Seed("Coin.Json", "{\"coin\":250}");
         Launch();
         Do("click UI.Play_Click");
@@ -149,7 +147,6 @@ public class JobTests : Play
     [Fact]
     public void Daily_gift_is_ready_on_a_new_date_gives_fifty_coins_then_counts_down()
     {
-        Launch();
         SeedGift(Yesterday);
         Launch();
         Do("click UI.BtnGift_Click");
@@ -167,7 +164,6 @@ public class JobTests : Play
     [Fact]
     public void Buying_a_knife_for_500_coins_selects_it_everywhere_and_survives_a_restart()
     {
-        Launch();
         Seed("Coin.Json", "{\"coin\":600}");
         Launch();
         Do("click UI.Store_Click", "click SelectKnife.Select 0_1", "wait 1");
@@ -248,7 +244,6 @@ public class JobTests : Play
     [Fact]
     public void Key_R_resets_every_save()
     {
-        Launch();
         Seed("Coin.Json", "{\"coin\":900}");
         Seed("Data.Json", "{\"level\":9,\"score\":3,\"bestScore\":4}");
         Launch();

@@ -22,7 +22,6 @@ public class RuleTests : Play
     [Fact]
     public void A_vip_gets_150_coins_once_a_date()
     {
-        Launch();
         Seed("VipData.Json", "{\"isVip\":true,\"removeADS\":true,\"firstDayBecameVip\":\"\"}");
         SeedGift(Today, lastDayPlay: Yesterday);
         Launch();
@@ -62,7 +61,6 @@ public class RuleTests : Play
     [Fact]
     public void Continue_with_fewer_than_200_coins_opens_buy_coins_and_stays_lost()
     {
-        Launch();
         Seed("Coin.Json", "{\"coin\":199}");
         Launch();
         Do("click UI.Play_Click");
@@ -91,7 +89,6 @@ public class RuleTests : Play
     [Fact]
     public void A_locked_knife_without_500_coins_changes_nothing_and_pack_knives_select_directly()
     {
-        Launch();
         Seed("Coin.Json", "{\"coin\":499}");
         Launch();
         Do("click UI.Store_Click", "click SelectKnife.Select 0_3", "wait 1");
