@@ -73,13 +73,18 @@ public class GiftManager:MonoBehaviour
             {
                 updateDateTime();
             }
-            // The isUpdate guard makes ResetGift run only once per GiftManager instance.
-            ResetGift();
-            isUpdate = true;
+            // The isUpdate guard makes ResetGift run only once per GiftManager instance, after a
+            // date has been read; until then the update is tried again each tick.
+            if(currentDate.Year != 1)
+            {
+                ResetGift();
+                isUpdate = true;
+            }
         }
-        // && binds tighter than ||, so !isReady guards only the date comparison. Example: last
-        // claim at 09:00:00 and current time 17:00:00 gives 8h elapsed, so the gift is ready.
-        if(currentTime - TimeSpan.Parse(data.GetComponent<Data>().lastTime) >= timeCount || currentDate.ToString("yyyy/MM/dd") != data.GetComponent<Data>().lastDay && !isReady)
+        // No ready check before a date has been read. && binds tighter than ||, so !isReady guards
+        // only the date comparison. Example: last claim at 09:00:00 and current time 17:00:00
+        // gives 8h elapsed, so the gift is ready.
+        if(isUpdate && (currentTime - TimeSpan.Parse(data.GetComponent<Data>().lastTime) >= timeCount || currentDate.ToString("yyyy/MM/dd") != data.GetComponent<Data>().lastDay && !isReady))
         {
             isReady = true;
         }

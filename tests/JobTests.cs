@@ -247,10 +247,11 @@ public class JobTests : Play
         Seed("Coin.Json", "{\"coin\":900}");
         Seed("Data.Json", "{\"level\":9,\"score\":3,\"bestScore\":4}");
         Launch();
-        Do("key R");
+        Do("key R", "click UI.BtnGift_Click");
         Assert.Contains("\"level\":1,\"score\":0", SaveFile("Data.Json"));
         Assert.Contains("\"coin\":0", SaveFile("Coin.Json"));
         Assert.Equal(0, Data.coin);
+        Assert.True(System.TimeSpan.Parse(Label("txtTimeRemain")) > new System.TimeSpan(7, 59, 0));
     }
 
     [Fact]

@@ -87,6 +87,21 @@ public class RuleTests : Play
     }
 
     [Fact]
+    public void A_date_lookup_that_fails_at_start_is_tried_again_and_neither_readies_the_gift_nor_resets_the_count()
+    {
+        SeedGift(Today, "23:59:59", 3);
+        Program.Start();
+        // The gift's first frame finds no date, as TimeManager leaves it when offline.
+        TimeManager.TM.currentDateNow = null;
+        Do("wait 2", "click UI.BtnGift_Click");
+        Assert.NotEqual("Ready", Label("txtTimeRemain"));
+        Do("click UI.GetGift");
+        Assert.Equal(0, Data.coin);
+        Assert.Contains("\"lastDay\":\"" + Today + "\"", SaveFile("Gift.Json"));
+        Assert.Contains("\"numberOfReceive\":3", SaveFile("Gift.Json"));
+    }
+
+    [Fact]
     public void A_locked_knife_without_500_coins_changes_nothing_and_pack_knives_select_directly()
     {
         Seed("Coin.Json", "{\"coin\":499}");
