@@ -41,10 +41,10 @@ public class Collision : MonoBehaviour
             Instantiate (effect,point1.transform,false);
             isHit = true;
             rig = this.gameObject.GetComponent<Rigidbody2D>();
-            rig.gravityScale = 1L;
+            rig.gravityScale = 1f;
             // The force is (10,10) * -50 = (-500,-500), pushing down and left. The barrier branch
             // uses -20, giving (-200,-200).
-            rig.AddForce(new Vector2(10f,10f) * -50L);
+            rig.AddForce(new Vector2(10f,10f) * -50f);
 
             Knife knife = this.gameObject.GetComponent<Knife>();
             knife.isMoving = false;
@@ -53,7 +53,7 @@ public class Collision : MonoBehaviour
             // The collider is disabled so the falling knife makes no further contacts. Clip 0 is
             // the failing sound, and clip 1 is the board-hit sound.
             this.gameObject.GetComponent<CapsuleCollider2D>().enabled = false;
-            this.gameObject.GetComponent<TrailRenderer>().time = 0L;
+            this.gameObject.GetComponent<TrailRenderer>().time = 0f;
             this.gameObject.GetComponent<AudioSource>().clip = this.gameObject.GetComponent<Knife>().audioClips[0];
             this.gameObject.GetComponent<AudioSource>().Play();
 
@@ -64,8 +64,8 @@ public class Collision : MonoBehaviour
             Debug.Log("Barrier");
             Instantiate(effect, point2.transform, false);
             isHit = true; 
-            rig.gravityScale = 1L;
-            rig.AddForce(new Vector2(10f, 10f) * -20L);
+            rig.gravityScale = 1f;
+            rig.AddForce(new Vector2(10f, 10f) * -20f);
             this.gameObject.GetComponent<Knife>().isMoving = false;
             this.gameObject.GetComponent<Knife>().isMoved = true;
 
