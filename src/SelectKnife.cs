@@ -38,12 +38,11 @@ public class SelectKnife : MonoBehaviour
         if ( (s != curPath) &&  dataShop.GetComponent<DataShop>().knivesNormal.listKnivesUnlock[int.Parse(temp[1])] )
         {
             isChange = true;
-            string[] temp2 = s.Split('_');
-            views[int.Parse(temp2[0])].GetChild(int.Parse(temp2[1])).GetComponent<Image>().color = colorSelected;
-            Transform points = views[int.Parse(temp2[0])].GetChild(int.Parse(temp2[1])).transform;
+            views[int.Parse(temp[0])].GetChild(int.Parse(temp[1])).GetComponent<Image>().color = colorSelected;
+            Transform points = views[int.Parse(temp[0])].GetChild(int.Parse(temp[1])).transform;
             // The effect is spawned under the cell so it starts at the cell's position.
             GameObject par = Instantiate(store.GetComponent<StoreManager>().effectSelectKnife, points, false);
-            par.GetComponent<LoadImageKnife>().imageKnife.GetComponent<Image>().sprite = views[int.Parse(temp2[0])].GetChild(int.Parse(temp2[1])).GetChild(1).GetComponent<Image>().sprite;
+            par.GetComponent<LoadImageKnife>().imageKnife.GetComponent<Image>().sprite = views[int.Parse(temp[0])].GetChild(int.Parse(temp[1])).GetChild(1).GetComponent<Image>().sprite;
             // Setting parent keeps the world position, so the effect stays where the cell was and
             // is destroyed after 2 seconds.
             par.transform.parent = FindObjectOfType<Canvas>().transform;
@@ -68,8 +67,7 @@ public class SelectKnife : MonoBehaviour
         if ((s != curPath) && dataShop.GetComponent<DataShop>().knivesNormal.listKnivesUnlock[int.Parse(temp[1])])
         {
             isChange = true;
-            string[] temp2 = s.Split('_');
-            views[int.Parse(temp2[0])].GetChild(int.Parse(temp2[1])).GetComponent<Image>().color = colorSelected;
+            views[int.Parse(temp[0])].GetChild(int.Parse(temp[1])).GetComponent<Image>().color = colorSelected;
             string[] temp3 = curPath.Split('_');
             views[int.Parse(temp3[0])].GetChild(int.Parse(temp3[1])).GetComponent<Image>().color = Color.white;
             curPath = s;
@@ -84,11 +82,10 @@ public class SelectKnife : MonoBehaviour
     {
         string[] temp = s.Split('_');
             isChange = true;
-            string[] temp2 = s.Split('_');
-            views[int.Parse(temp2[0])].GetChild(int.Parse(temp2[1])).GetComponent<Image>().color = colorSelected;
-            Transform points = views[int.Parse(temp2[0])].GetChild(int.Parse(temp2[1])).transform;
+            views[int.Parse(temp[0])].GetChild(int.Parse(temp[1])).GetComponent<Image>().color = colorSelected;
+            Transform points = views[int.Parse(temp[0])].GetChild(int.Parse(temp[1])).transform;
             GameObject par = Instantiate(store.GetComponent<StoreManager>().effectSelectKnife, points, false);
-            par.GetComponent<LoadImageKnife>().imageKnife.GetComponent<Image>().sprite = views[int.Parse(temp2[0])].GetChild(int.Parse(temp2[1])).GetChild(1).GetComponent<Image>().sprite;
+            par.GetComponent<LoadImageKnife>().imageKnife.GetComponent<Image>().sprite = views[int.Parse(temp[0])].GetChild(int.Parse(temp[1])).GetChild(1).GetComponent<Image>().sprite;
             par.transform.parent = FindObjectOfType<Canvas>().transform;
             par.transform.position += offsetSpawn;
             Destroy(par, 2f);
